@@ -140,4 +140,182 @@ namespace CustomTreeListLib
             this.newRowId = newNodeId;
         }
     }
+
+    /// <summary>
+    /// A rectangle in client coordinates, as the host reads it.
+    /// </summary>
+    public struct Rect
+    {
+        public int X;
+        public int Y;
+        public int Width;
+        public int Height;
+    }
+
+    /// <summary>
+    /// One cell of a row added with AddNodeEx. Negative picture ids and colours (0x00BBGGRR) mean
+    /// "not set".
+    /// </summary>
+    public struct _CellInfo
+    {
+        public object value;
+        public int nPic;
+        public int ForeColor;
+        public int BackColor;
+        public string DisplayText;
+    }
+
+    /// <summary>
+    /// A row added with AddNodeEx: its cells by column position, the node tag (IntPtr.Zero for
+    /// none) and the row font (a size of 0 and a null name keep the defaults).
+    /// </summary>
+    public struct _RowInfo
+    {
+        public _CellInfo[] CellinfoArray;
+        public IntPtr iNodeTag;
+        public float RowFontSize;
+        public string RowFont;
+    }
+
+    public enum CustomEventType
+    {
+        MouseDown,
+        MouseUp,
+        MouseMove,
+        MouseClick,
+        Click,
+        CellRightMouse,
+        CellLeftMouseDoubleClick,
+        CellValueChanged,
+        FocusedRowChanged,
+        BeforeExpand,
+        AfterExpand,
+        AfterCollapse,
+        ShowingEditor,
+        ColumnWidthChanged,
+        VScrollbarDrag,
+        HScrollbarDrag,
+        DragOver,
+        DragDrop,
+        FilterNode,
+        InsertColumn,
+        DeleteColumn,
+        PasteData,
+        PasteTable,
+        CopyTable
+    }
+
+    public enum ColumnEditType
+    {
+        eTextEdit,
+        eMemoEdit,
+        eCheckEdit
+    }
+
+    public enum CustomViewOptionsFlags
+    {
+        AutoCalcPreviewLineCount,
+        AutoWidth,
+        ShowButtons,
+        ShowColumns,
+        ShowFocusedFrame,
+        ShowHorzLines,
+        ShowIndentAsRowStyle,
+        ShowIndicator,
+        ShowPreview,
+        ShowRoot,
+        ShowRowFooterSummary,
+        ShowSummaryFooter,
+        ShowVertLines
+    }
+
+    public enum CustomBehaviorOptionsFlags
+    {
+        AutoChangeParent,
+        AutoMoveRowFocus,
+        AutoNodeHeight,
+        AutoSelectAllInEditor,
+        CanCloneNodesOnDrop,
+        CloseEditorOnLostFocus,
+        DragNodes,
+        Editable,
+        ExpandNodeOnDrag,
+        EnterMovesNextColumn,
+        KeepSelectedOnClick,
+        MouseUpEditorActivation,
+        MoveOnEdit,
+        MultiSelect,
+        PopulateServiceColumns,
+        ResizeNodes,
+        ShowToolTips
+    }
+
+    public enum CustomControlStyle
+    {
+        Default,
+        Flat,
+        Style3D,
+        Office2003
+    }
+
+    public enum ImageType
+    {
+        Bitmap,
+        Icon
+    }
+
+    public enum CustomHitInfoType
+    {
+        None,
+        Empty,
+        Cell,
+        RowEdge,
+        ColumnHeader,
+        ColumnEdge,
+        RowButton
+    }
+
+    public enum CustomSortOrder
+    {
+        None,
+        Asc,
+        Desc
+    }
+
+    public enum CustomMouseButtons
+    {
+        None,
+        Left,
+        Right,
+        Middle
+    }
+
+    public enum CustomDragDropEffects
+    {
+        None,
+        Copy,
+        Move,
+        Link,
+        Scroll,
+        All
+    }
+
+    public enum CustomColumnOptions
+    {
+        CanFocused,
+        CanMoved,
+        CanMovedToCustomizationForm,
+        CanResized,
+        CanSorted,
+        FixedWidth,
+        ReadOnly,
+        ShowInCustomizationForm
+    }
+
+    public enum ColumnChangeOperationType
+    {
+        Add,
+        Remove,
+        Clear
+    }
 }

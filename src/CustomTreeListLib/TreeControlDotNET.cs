@@ -3,17 +3,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using DevExpress.Data;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
-using DevExpress.Utils.Localization;
 using DevExpress.Utils.Menu;
 using DevExpress.Utils.Paint;
 using DevExpress.Utils.Drawing;
-using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.Handler;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
@@ -347,7 +343,7 @@ namespace CustomTreeListLib
             this.DragOver += new System.Windows.Forms.DragEventHandler(this.TreeControlDotNET_DragOver);
             this.DragDrop += new System.Windows.Forms.DragEventHandler(this.TreeControlDotNET_DragDrop);
             this.HandleDestroyed += new EventHandler(this.TreeControlDotNET_HandleDestroyed);
-            this.ColumnWidthChanged += new ColumnWidthChangedEventHandler(this.TreeControlDotNET_ColumnWidthChanged);
+            this.ColumnWidthChanged += new DevExpress.XtraTreeList.ColumnWidthChangedEventHandler(this.TreeControlDotNET_ColumnWidthChanged);
             // The tooltip controller is owned by components, so it is disposed together with the
             // container.
             this.ToolTipController = new ToolTipController(components);
@@ -2503,7 +2499,7 @@ namespace CustomTreeListLib
         {
             try
             {
-                if (this.FocusedRow != null && this.FocusedColumn != null)
+                if (this.FocusedNode != null && this.FocusedColumn != null)
                 {
                     int intRow = FocusedNode.Id;
                     int intCol = this.Columns.IndexOf(FocusedColumn);
