@@ -14,6 +14,22 @@ namespace DevExpress.XtraTreeList
         public string FindFilterText { get; private set; } = "";
         public Control FindPanel { get; private set; }
 
+        /// <summary>
+        /// The height the find panel takes above the column headers, 0 when it is not shown.
+        /// </summary>
+        internal int FindPanelHeight
+        {
+            get { return 0; }
+        }
+
+        /// <summary>
+        /// Builds, offers to PopupMenuShowing and shows the menu of a header or of the header panel
+        /// after a right-click there.
+        /// </summary>
+        internal void ShowColumnMenu(TreeListHitInfo hitInfo)
+        {
+        }
+
         public void ColumnsCustomization()
         {
             ColumnsCustomization(XtraEditors.Customization.CustomizationFormBase.DefaultPoint);
