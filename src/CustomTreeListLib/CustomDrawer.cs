@@ -224,9 +224,9 @@ internal class CustomDrawer
     }
 
     /// <summary>
-    /// Scale factors below 0.01 are treated as unset and leave the size alone. Scaling happens only
-    /// when both axes differ from 1 by more than 1%. Example: 1.5 × 1.5 turns 16×16 into 24×24
-    /// drawn scaled. A scale of 1.5 × 1.0 changes nothing.
+    /// Scale factors below 0.01 are treated as unset and leave the size alone. Scaling happens when
+    /// either axis differs from 1 by more than 1%, each axis by its own factor. Example: 1.5 × 1.5
+    /// turns 16×16 into 24×24 drawn scaled, and 1.5 × 1.0 turns it into 24×16.
     /// </summary>
     private void ApplyUIScale(ref bool DrawUnscaled, ref int drawWidth, ref int drawHeight)
     {
@@ -236,7 +236,7 @@ internal class CustomDrawer
         }
 
         // 1% margin scale
-        if (Math.Abs(this.dXUIScaleFactor - 1.0) > 0.01 && Math.Abs(this.dYUIScaleFactor - 1.0) > 0.01)
+        if (Math.Abs(this.dXUIScaleFactor - 1.0) > 0.01 || Math.Abs(this.dYUIScaleFactor - 1.0) > 0.01)
         {
             drawWidth = (int)(drawWidth * this.dXUIScaleFactor);
             drawHeight = (int)(drawHeight * this.dYUIScaleFactor);

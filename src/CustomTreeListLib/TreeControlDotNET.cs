@@ -417,7 +417,7 @@ namespace CustomTreeListLib
             rect.Y = 0;
             rect.Width = 0;
             rect.Height = 0;
-            if (node.Tag != null)
+            if (node.Tag is Rect)
             {
                 rect = (Rect)node.Tag;
             }
@@ -1739,8 +1739,7 @@ namespace CustomTreeListLib
 
         public void SetTreeLevelWidth(int width)
         {
-            // The Y factor is used here even though this is a horizontal indent.
-            this.TreeLevelWidth = (int)(width * this.dYUIScaleFactor);
+            this.TreeLevelWidth = (int)(width * this.dXUIScaleFactor);
         }
         #region "helper functions"
 
@@ -2453,13 +2452,21 @@ namespace CustomTreeListLib
                             str2 = beginComparestrs2[0];
                         }
                     }
-                    // Only the left side is checked first, so when both prefixes are numeric this
-                    // branch returns -1.
-                    if (double.TryParse(str1, out d1))
+                    // Two numeric prefixes compare by value, then by suffix; a number alone sorts
+                    // before non-numeric text.
+                    bool bNumber1 = double.TryParse(str1, out d1);
+                    bool bNumber2 = double.TryParse(str2, out d2);
+                    if (bNumber1 && bNumber2)
+                    {
+                        string suffix1 = beginComparestrs1 != null && beginComparestrs1.Length == 2 ? beginComparestrs1[1] : string.Empty;
+                        string suffix2 = beginComparestrs2 != null && beginComparestrs2.Length == 2 ? beginComparestrs2[1] : string.Empty;
+                        e.Result = d1 != d2 ? d1.CompareTo(d2) : string.Compare(suffix1, suffix2, StringComparison.Ordinal);
+                    }
+                    else if (bNumber1)
                     {
                         e.Result = -1;
                     }
-                    else if (double.TryParse(str2, out d2))
+                    else if (bNumber2)
                     {
                         e.Result = 1;
                     }
@@ -2859,7 +2866,7 @@ namespace CustomTreeListLib
                         {
                             e.Graphics.DrawLine(pen, beginPoint, endPoint);
                             beginPoint.Offset(3, 0);
-                            endPoint.Offset(0, -3);
+                            endPoint.Offset(0, 3);
                         }
                      }
                        
@@ -3056,6 +3063,11 @@ namespace CustomTreeListLib
 
         private void TreeControlDotNET_CalcNodeHeight(object sender, CalcNodeHeightEventArgs e)
         {
+            CustomTreeListNode node = e.Node as CustomTreeListNode;
+            if (node != null)
+            {
+                e.NodeHeight = node.RowHeight;
+            }
         }
 
         /// <summary>
@@ -3373,8 +3385,9 @@ namespace CustomTreeListLib
                 int dropEffect = (int)EnumTypeConverter.GetCustomDragDropEffects(e.Effect);
                 // The host may change the effect through the data object. Its value is converted
                 // back to set the drop effect.
-                this.RaiseEventMessage(CustomEventType.DragOver, new MouseDragData(source.Id, e.X, e.Y, e.KeyState, dropEffect));
-                e.Effect = EnumTypeConverter.GetDragDropEffects((CustomDragDropEffects)dropEffect);
+                MouseDragData data = new MouseDragData(source.Id, e.X, e.Y, e.KeyState, dropEffect);
+                this.RaiseEventMessage(CustomEventType.DragOver, data);
+                e.Effect = EnumTypeConverter.GetDragDropEffects((CustomDragDropEffects)data.effect);
             }
             catch
             {
@@ -3387,8 +3400,9 @@ namespace CustomTreeListLib
             try
             {
                 int dropEffect = (int)EnumTypeConverter.GetCustomDragDropEffects(e.Effect);
-                this.RaiseEventMessage(CustomEventType.DragDrop, new MouseDragData(source.Id, e.X, e.Y, e.KeyState, dropEffect));
-                e.Effect = EnumTypeConverter.GetDragDropEffects((CustomDragDropEffects)dropEffect);
+                MouseDragData data = new MouseDragData(source.Id, e.X, e.Y, e.KeyState, dropEffect);
+                this.RaiseEventMessage(CustomEventType.DragDrop, data);
+                e.Effect = EnumTypeConverter.GetDragDropEffects((CustomDragDropEffects)data.effect);
             }
             catch
             {
