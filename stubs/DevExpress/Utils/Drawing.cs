@@ -134,14 +134,20 @@ namespace DevExpress.Utils.Drawing
         public ObjectPainter ButtonPainter { get; private set; }
 
         /// <summary>
-        /// Draws the button, the inner glyphs and the caption.
+        /// Draws the button, then the inner glyphs and the caption, both placed relative to the
+        /// client rectangle: CaptionRect offset by (client location minus TopLeft) is the caption
+        /// area.
         /// </summary>
         public override void DrawObject(ObjectInfoArgs e)
         {
             HeaderObjectInfoArgs info = (HeaderObjectInfoArgs)e;
+            Rectangle client = GetObjectClientRectangle(info);
+            Point offset = new Point(client.X - info.TopLeft.X, client.Y - info.TopLeft.Y);
             ButtonPainter.DrawObject(info);
-            info.InnerElements.DrawObjects(info, info.Cache, Point.Empty);
-            info.Appearance.DrawString(info.Cache, info.Caption, info.CaptionRect, info.Appearance.GetStringFormat());
+            info.InnerElements.DrawObjects(info, info.Cache, offset);
+            Rectangle caption = info.CaptionRect;
+            caption.Offset(offset);
+            info.Appearance.DrawString(info.Cache, info.Caption, caption, info.Appearance.GetStringFormat());
         }
     }
 

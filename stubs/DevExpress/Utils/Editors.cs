@@ -44,11 +44,24 @@ namespace DevExpress.XtraEditors.ViewInfo
 
 namespace DevExpress.XtraEditors.Customization
 {
+    /// <summary>
+    /// A small sizable tool window that the grid places itself.
+    /// </summary>
     public class CustomizationFormBase : System.Windows.Forms.Form
     {
         /// <summary>
         /// Asks for the default place of the form.
         /// </summary>
         public static readonly Point DefaultPoint = new Point(-10000, -10000);
+
+        public CustomizationFormBase()
+        {
+            FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
+            StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+            ShowInTaskbar = false;
+            MinimizeBox = false;
+            MaximizeBox = false;
+            Size = new Size(180, 240);
+        }
     }
 }
