@@ -129,7 +129,7 @@ public class ParameterDefinitionDialog : Autodesk.Inventor.Forms.CommonForm
     private void typeComboBox_SelectedIndexChanged(object sender, EventArgs e)
     {
         var selectedIndex = typeComboBox.SelectedIndex;
-        this.defineListButton.Enabled = false;
+        this.defineListButton.Enabled = selectedIndex != booleanIndex;
 
         if (selectedIndex != numericIndex)
         {
@@ -283,8 +283,10 @@ public class ParameterDefinitionDialog : Autodesk.Inventor.Forms.CommonForm
 
     protected override void OnClosing(CancelEventArgs e)
     {
-        // Stops an invalid name from blocking the close.
+        // Stops an invalid name from blocking the close, including the validation that has
+        // already run and cancelled it.
         this.AutoValidate = AutoValidate.Disable;
+        e.Cancel = false;
         base.OnClosing(e);
 
         // The result is always Cancel. Created parameters are reported only through

@@ -183,6 +183,8 @@ namespace Autodesk.Inventor.Forms.ParameterEditor
 				{
 					if (s.Length != 0)
 					{
+						// Found from the end of the last checked line, past blank lines and breaks.
+						index = TextBox1.Text.IndexOf(s, index, StringComparison.Ordinal);
 						if (!ParamEquationIsValid(s))
 						{
 							// Cancelling keeps focus in the text box. Only the first failing line
@@ -198,7 +200,7 @@ namespace Autodesk.Inventor.Forms.ParameterEditor
 							return;
 						}
 
-						index += s.Length + 1; // add one for \n
+						index += s.Length;
 					}
 				}
 			}
@@ -490,12 +492,13 @@ namespace Autodesk.Inventor.Forms.ParameterEditor
 
 		private void ListView1_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// While the list has focus, Enter deletes the selection.
-			AcceptButton = ButtonDelete;
 			if (ListView1.SelectedItems.Count == 1)
 				TextBox1.Text = ListView1.SelectedItems[0].Text;
 			else
 				TextBox1.Text = string.Empty;
+			// Set after the text, whose TextChanged handler makes ButtonAddNew the accept button.
+			// While the list has focus, Enter deletes the selection.
+			AcceptButton = ButtonDelete;
 		}
 
 		private void ButtonClear_Click(object sender, EventArgs e)
