@@ -90,6 +90,45 @@ namespace TreeControlDotNET.Tests
         }
 
         [Fact]
+        public void RowHeightAndHatch_OfATallShadedCell()
+        {
+            using (var host = new Form { Width = 400, Height = 300 })
+            {
+                tree.SetParent(host.Handle);
+                tree.SetSize(300, 200);
+                tree.DisableColumnAutoWidth(true);
+                tree.SetColumnWidth(0, 40);
+                int id = tree.AddNode("a", -1);
+                tree.SetRowHeight(id, 61);
+                tree.SetRowShadeStyle(id, true);
+                host.Show();
+                Application.DoEvents();
+                Rect cell = tree.GetCellBounds(id, 0);
+                Assert.InRange(cell.Height, 60, 61);
+                Assert.InRange(cell.Width, 10, cell.Height - 10);
+
+                using (var bitmap = new Bitmap(control.Width, control.Height))
+                {
+                    control.DrawToBitmap(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+                    // Every hatch line runs at 45 degrees, 3 pixels from the next.
+                    int lines = 0;
+                    for (int x = cell.X + 1; x < cell.X + cell.Width - 1; x++)
+                    {
+                        for (int y = cell.Y + 1; y < cell.Y + cell.Height - 1; y++)
+                        {
+                            if (bitmap.GetPixel(x, y).ToArgb() == Color.Black.ToArgb())
+                            {
+                                Assert.Equal(0, (x + y - cell.X - cell.Y) % 3);
+                                lines++;
+                            }
+                        }
+                    }
+                    Assert.True(lines > cell.Height);
+                }
+            }
+        }
+
+        [Fact]
         public void Drag_TakesTheHostsEffect()
         {
             int id = tree.AddNode("a", -1);
