@@ -104,7 +104,8 @@ namespace Example
         private void AddParameter(ParameterCreatingEventArgs parameter)
         {
             string type = parameter.ParameterType == typeof(double) ? "Numeric" : parameter.ParameterType == typeof(bool) ? "True/False" : "Text";
-            var cells = new[] { parameter.Name, type, parameter.Unit, parameter.Equation, parameter.Comment }
+            string unit = parameter.ParameterType == typeof(double) ? parameter.Unit : string.Empty;
+            var cells = new[] { parameter.Name, type, unit, parameter.Equation, parameter.Comment }
                 .Select(value => new _CellInfo { value = value, nPic = -1, ForeColor = -1, BackColor = -1 }).ToArray();
             int id = tree.AddNodeEx(new _RowInfo { CellinfoArray = cells }, -1);
             if (parameter.Key)

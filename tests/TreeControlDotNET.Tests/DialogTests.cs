@@ -170,13 +170,16 @@ namespace TreeControlDotNET.Tests
                 }))
                     defineList.PerformClick();
                 apply.PerformClick();
+                name.Text = "height";
+                apply.PerformClick();
                 cancel.PerformClick();
             });
 
             Assert.Equal(DialogResult.Cancel, result);
-            Assert.Equal(new[] { typeof(double), typeof(bool), typeof(string), typeof(string), typeof(double), typeof(double) }, types);
+            Assert.Equal(new[] { typeof(double), typeof(bool), typeof(string), typeof(string), typeof(double), typeof(double), typeof(double) }, types);
             Assert.Equal(new[] { "1", "2" }, lists.Single());
-            var p = created.Last();
+            Assert.Null(created.Last().MultiValueListValues);
+            var p = created[1];
             Assert.Equal(("length", typeof(double), "mm", "side", (bool?)true, true), (p.Name, p.ParameterType, p.Unit, p.Comment, p.Export, p.Key));
             Assert.Equal(new[] { "1", "2" }, p.MultiValueListValues);
         }

@@ -61,6 +61,9 @@ public class ParameterDefinitionDialog : Autodesk.Inventor.Forms.CommonForm
         this.nameTextBox.Focus();
         this.applyButton.Enabled = false;
         this.commentTextBox.Text = string.Empty;
+        // The next parameter starts without the value list of the one just created, whose
+        // values still read from that list's dialog.
+        m_valueListEditDialog = null;
 
         if (!initializing)
         {
