@@ -24,13 +24,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCheckEdit : RepositoryItem
     {
     }
-
-    /// <summary>
-    /// Paints the cell's text.
-    /// </summary>
-    public class RepositoryItemTextEdit : RepositoryItem
-    {
-    }
 }
 
 namespace DevExpress.XtraEditors.ViewInfo

@@ -69,6 +69,7 @@ namespace DevExpress.XtraTreeList
             toolTipTimer = new Timer { Interval = 500 };
             toolTipTimer.Tick += (sender, e) => ShowCellToolTip();
             Disposed += (sender, e) => toolTipTimer.Dispose();
+            LookAndFeel.StyleChanged += (sender, e) => LayoutChanged();
         }
 
         #region layout
