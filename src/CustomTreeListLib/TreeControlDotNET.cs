@@ -162,13 +162,14 @@ namespace CustomTreeListLib
             }
         }
         /// <summary>
-        /// Unwinds every outstanding Push before applying the explicit state. After this call the
-        /// nesting count is always 0.
+        /// Unwinds every outstanding Push before applying the explicit state, unless that state is
+        /// already in force. After this call the nesting count is always 0.
         /// </summary>
         public void ReDraw(bool ReDraw)
         {
             while(m_redrawCount != 0)
             PopDisableRedraw();
+            if(ReDraw != fReDraw)
             ReDraw_(ReDraw);
             
         }
@@ -2622,6 +2623,7 @@ namespace CustomTreeListLib
                 e.Appearance.Font = cellFont;
                 e.Appearance.BackColor = cellStyle.BackColor;
                 e.Appearance.ForeColor = cellStyle.ForeColor;
+                e.Appearance.TextOptions.HAlignment = cellStyle.Horz_Alignment;
             }
         }
 

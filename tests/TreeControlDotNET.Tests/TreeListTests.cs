@@ -162,6 +162,27 @@ namespace TreeControlDotNET.Tests
         }
 
         [Fact]
+        public void LazyChildren_AddedInBeforeExpand_ReportOneExpansion()
+        {
+            int a = tree.AddNode("a", -1);
+            tree.SetHasChildren(a);
+            bool loaded = false;
+            tree.Message += (handle, type, data) =>
+            {
+                if (type == CustomEventType.BeforeExpand && !loaded)
+                {
+                    loaded = true;
+                    tree.AddNode("a1", a);
+                }
+            };
+            messages.Clear();
+            tree.FullExpandNode(a);
+            Assert.True(tree.IsExpanded(a));
+            Assert.Single(messages, m => m.Key == CustomEventType.BeforeExpand);
+            Assert.Single(messages, m => m.Key == CustomEventType.AfterExpand);
+        }
+
+        [Fact]
         public void Selection_AndFocusReportFocusedRowChanged()
         {
             int a = tree.AddNode("a", -1);

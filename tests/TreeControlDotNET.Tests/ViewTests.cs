@@ -107,6 +107,45 @@ namespace TreeControlDotNET.Tests
         }
 
         [Fact]
+        public void CentredCellTextIsPaintedInTheMiddle()
+        {
+            tree.SetCellAlignCenter(other, 1);
+            using (Bitmap bitmap = Draw())
+            {
+                Func<int, int> textLeft = row =>
+                {
+                    Rect r = tree.GetCellBounds(row, 1);
+                    Color back = Back(bitmap, row, 1);
+                    for (int x = r.X + 2; x < r.X + r.Width - 2; x++)
+                        for (int y = r.Y + 2; y < r.Y + r.Height - 2; y++)
+                            if (bitmap.GetPixel(x, y) != back) return x - r.X;
+                    return -1;
+                };
+                Assert.InRange(textLeft(root), 0, 10);
+                Assert.InRange(textLeft(other), tree.GetCellBounds(other, 1).Width / 3, tree.GetCellBounds(other, 1).Width / 2);
+            }
+        }
+
+        [Fact]
+        public void RedrawOffStopsPaintingUntilTurnedBackOn()
+        {
+            tree.ReDraw(false);
+            tree.ReDraw(false);
+            tree.ReDraw(true);
+            tree.SetCellBackColor(other, 1, 0x000000FF);
+            using (Bitmap bitmap = Draw())
+                Assert.Equal(Argb(0x000000FF), Back(bitmap, other, 1).ToArgb());
+            tree.PushDisableRedraw();
+            tree.PushDisableRedraw();
+            tree.PopDisableRedraw();
+            using (Bitmap bitmap = Draw())
+                Assert.NotEqual(Argb(0x000000FF), Back(bitmap, other, 1).ToArgb());
+            tree.PopDisableRedraw();
+            using (Bitmap bitmap = Draw())
+                Assert.Equal(Argb(0x000000FF), Back(bitmap, other, 1).ToArgb());
+        }
+
+        [Fact]
         public void HitTestingFindsCellHeaderButtonAndEmptyArea()
         {
             Point cell = Center(child, 1);

@@ -10,6 +10,7 @@ namespace DevExpress.XtraTreeList.Nodes
     {
         internal readonly Dictionary<TreeListColumn, object> values = new Dictionary<TreeListColumn, object>();
         internal bool expanded;
+        internal bool expanding;
         private bool hasChildren;
         private bool visible = true;
 

@@ -339,11 +339,15 @@ namespace DevExpress.XtraTreeList
         /// </summary>
         internal void ChangeExpanded(TreeListNode node, bool expand)
         {
-            if (node.expanded == expand || (expand && !node.HasChildren)) return;
+            // A node that is expanded while its BeforeExpand runs (its children being added there)
+            // is already on its way: that expansion goes on, and the inner one is dropped.
+            if (node.expanded == expand || (expand && (!node.HasChildren || node.expanding))) return;
             if (expand)
             {
                 BeforeExpandEventArgs e = new BeforeExpandEventArgs(node);
-                BeforeExpand?.Invoke(this, e);
+                node.expanding = true;
+                try { BeforeExpand?.Invoke(this, e); }
+                finally { node.expanding = false; }
                 if (!e.CanExpand) return;
             }
             else
