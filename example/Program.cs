@@ -72,12 +72,13 @@ namespace Example
                 var equationBox = new TextBox();
                 dialog.Load += (sender, e) =>
                 {
-                    // The host's own equation control, placed where the dialog leaves room for it.
+                    // The host's own equation control, placed where the dialog leaves room for it. That
+                    // cell keeps its bounds when the dialog is resized, and so does the control.
                     Control panel = dialog.Controls.OfType<TableLayoutPanel>().First();
                     Rectangle bounds = dialog.EquationControlBounds;
                     bounds.Offset(panel.Location);
                     equationBox.Bounds = bounds;
-                    equationBox.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
+                    equationBox.Anchor = AnchorStyles.Left | AnchorStyles.Top;
                     dialog.Controls.Add(equationBox);
                     equationBox.BringToFront();
                 };

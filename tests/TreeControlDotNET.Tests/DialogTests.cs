@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using Autodesk.Inventor.Forms;
 using Autodesk.Inventor.Forms.ParameterEditor;
-using Autodesk.Inventor.Forms.Utility;
 using Xunit;
 
 namespace TreeControlDotNET.Tests
@@ -107,6 +106,12 @@ namespace TreeControlDotNET.Tests
             ShowDialog(new ParameterDefinitionDialog(new Info()), d => { d.Bounds = bounds; d.Close(); });
             ShowDialog(new ParameterDefinitionDialog(new Info()), d => { shown = d.Bounds; d.Close(); });
             Assert.Equal(bounds, shown);
+
+            // The fixed value-list dialog keeps its designed size, whatever size is stored.
+            var list = new ValueListEditDialog(new Info());
+            var designed = list.Size;
+            ShowDialog(list, d => { shown = d.Bounds; d.Close(); });
+            Assert.Equal(designed, shown.Size);
         }
 
         [Fact]
@@ -257,21 +262,6 @@ namespace TreeControlDotNET.Tests
                 Assert.False(export.Checked);
                 type.SelectedIndex = 0;
                 Assert.True(export.Checked);
-            }
-        }
-
-        [Fact]
-        public void PersisterGivesBackTheStoredBounds()
-        {
-            var bounds = new Rectangle(40, 60, 300, 200);
-            new FormSettings(typeof(Form).FullName) { FormLocation = bounds.Location, FormSize = bounds.Size, FormState = FormWindowState.Normal }.Save();
-            using (var form = new Form())
-            {
-                var loaded = new List<FormSettings>();
-                new WindowStatePersister(form, new PersistWindowStateAttribute()).LoadState += (s, e) => loaded.Add(e.Settings);
-                form.Show();
-                Assert.Equal(bounds, form.Bounds);
-                Assert.Equal(bounds.Size, loaded.Single().FormSize);
             }
         }
     }

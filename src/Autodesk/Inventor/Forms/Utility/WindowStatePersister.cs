@@ -4,7 +4,8 @@ using System;
 using System.Windows.Forms;
 
 /// <summary>
-/// Gives a form back its stored location, size and window state on load, and stores them on close.
+/// Gives a form back its stored location, size (a sizable form's only) and window state on load, and
+/// stores them on close.
 /// </summary>
 public class WindowStatePersister
 {
@@ -31,7 +32,9 @@ public class WindowStatePersister
         {
             m_form.StartPosition = FormStartPosition.Manual;
             m_form.Location = m_settings.FormLocation;
-            m_form.Size = m_settings.FormSize;
+            // A form whose border the user cannot resize keeps the size it was designed with.
+            if (m_form.FormBorderStyle == FormBorderStyle.Sizable || m_form.FormBorderStyle == FormBorderStyle.SizableToolWindow)
+                m_form.Size = m_settings.FormSize;
             m_form.WindowState = m_settings.FormState;
         }
 
