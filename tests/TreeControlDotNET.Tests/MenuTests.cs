@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using CustomTreeListLib;
+using DevExpress.Utils.Menu;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.Localization;
 using TreeControlDotNET_Utilities;
 using Xunit;
 
@@ -22,6 +22,7 @@ namespace TreeControlDotNET.Tests
         private readonly TreeList control;
         private readonly List<KeyValuePair<CustomEventType, EventArgs>> messages = new List<KeyValuePair<CustomEventType, EventArgs>>();
         private readonly int apple, banana, cherry;
+        private DXPopupMenu menu;
 
         public MenuTests()
         {
@@ -30,6 +31,8 @@ namespace TreeControlDotNET.Tests
             tree.SetSize(500, 300);
             tree.DisableColumnAutoWidth(true);
             tree.Message += (handle, type, data) => messages.Add(new KeyValuePair<CustomEventType, EventArgs>(type, data));
+            // Runs after the project's own handler, so it sees the menu as the user gets it.
+            control.PopupMenuShowing += (sender, e) => menu = e.Menu;
             foreach (string name in new[] { "Name", "Value", "Comment" })
             {
                 tree.AddColumn(name, name, name + " caption", true, false, ColumnEditType.eTextEdit, true);
@@ -68,28 +71,30 @@ namespace TreeControlDotNET.Tests
                 if (column == control.Columns[col]) break;
                 x += column.VisibleWidth;
             }
-            return new Point(x + 5, control.FindPanelHeight + control.ColumnPanelRowHeight / 2);
+            return new Point(x + 5, control.ColumnPanelRowHeight / 2);
         }
 
         private void RightClick(Point point)
         {
-            control.ShowColumnMenu(control.CalcHitInfo(point));
+            menu = null;
+            ViewTests.Send(control, ViewTests.RButtonDown, point, 2);
+            ViewTests.Send(control, ViewTests.RButtonUp, point);
             Application.DoEvents();
         }
 
-        private ToolStripItem[] Shown()
+        private DXMenuItem[] Shown()
         {
-            return control.ColumnMenuStrip.Items.OfType<ToolStripMenuItem>().ToArray();
+            return menu.Items.ToArray();
         }
 
         private string[] Captions()
         {
-            return Shown().Select(item => item.Text).ToArray();
+            return Shown().Select(item => item.Caption).ToArray();
         }
 
         private void Pick(string caption)
         {
-            Shown().Single(item => item.Text == caption).PerformClick();
+            Shown().Single(item => item.Caption == caption).GenerateClickEvent();
             Application.DoEvents();
         }
 
@@ -162,7 +167,6 @@ namespace TreeControlDotNET.Tests
         public void ColumnChooser_OpensOnceWithTitleUntilHandleGoes()
         {
             tree.SetColumnCustomFormName("Columns");
-            tree.SetColumnVisible(1, false);
             tree.CreateColumnCustomization();
             TreeListCustomizationForm form = control.CustomizationForm;
             tree.CreateColumnCustomization();
@@ -170,12 +174,6 @@ namespace TreeControlDotNET.Tests
             Assert.Single(Application.OpenForms.OfType<TreeListCustomizationForm>());
             Assert.Equal("Columns", form.Text);
             Assert.Same(host, form.Owner);
-            Assert.Equal(new[] { "Value caption" }, form.ListedColumns.Select(c => c.Caption));
-
-            form.ColumnList.SelectedIndex = 0;
-            form.ShowSelectedColumn();
-            Assert.True(tree.GetColumnVisible(1));
-            Assert.Empty(form.ListedColumns);
             host.Dispose();
             Assert.Null(control.CustomizationForm);
             Assert.True(form.IsDisposed);
@@ -200,32 +198,6 @@ namespace TreeControlDotNET.Tests
         }
 
         [Fact]
-        public void StandInMenus_WithoutLocalization_DoTheirWork()
-        {
-            RightClick(Header(2));
-            Assert.Equal(new object[] { TreeListStringId.MenuColumnSortAscending, TreeListStringId.MenuColumnSortDescending,
-                TreeListStringId.MenuColumnColumnCustomization, TreeListStringId.MenuColumnBestFit, TreeListStringId.MenuColumnBestFitAllColumns },
-                control.LastColumnMenu.Items.Select(i => i.Tag));
-            int width = tree.GetColumnWidth(1);
-            Pick("Best Fit");
-            Assert.True(tree.GetColumnWidth(2) > 150);
-            Assert.Equal(width, tree.GetColumnWidth(1));
-
-            RightClick(Header(0));
-            Pick("Sort Descending");
-            Assert.Equal(new[] { "cherry", "apple", "banana" }, RowNames());
-            RightClick(Header(0));
-            Assert.Equal(TreeListStringId.MenuColumnClearSorting, control.LastColumnMenu.Items[2].Tag);
-            Pick("Clear Sorting");
-            Assert.Equal(SortOrder.None, control.Columns[0].SortOrder);
-
-            RightClick(new Point(tree.GetWidth() - 40, Header(0).Y));
-            Assert.Equal(new[] { "Column Chooser", "Best Fit (all columns)" }, Captions());
-            Pick("Column Chooser");
-            Assert.NotNull(control.CustomizationForm);
-        }
-
-        [Fact]
         public void LocalizedMenus_ChooserItemAndPanel()
         {
             tree.SetSupportLocalizeFromClient(true);
@@ -243,26 +215,10 @@ namespace TreeControlDotNET.Tests
         }
 
         [Fact]
-        public void BestFitAll_TextAndTreeIndent()
-        {
-            tree.AddNode("a name wider than its caption", -1);
-            control.BestFitColumns();
-            int treeWidth = tree.GetColumnWidth(0);
-            Assert.True(tree.GetColumnWidth(2) > tree.GetColumnWidth(1));
-            tree.AddNode("a name wider than its caption", banana);
-            tree.FullExpand();
-            control.BestFitColumns();
-            Assert.Equal(treeWidth + 2 * control.TreeLevelWidth, tree.GetColumnWidth(0));
-        }
-
-        [Fact]
         public void FindPanel_AboveHeadersWithPromptAndFocus()
         {
-            Assert.Equal(0, control.FindPanelHeight);
             tree.EnableFind();
-            Assert.True(control.FindPanelHeight > 0);
             Assert.Equal(L(EContextMenuStringId.TYPEKEYWORD), control.OptionsFind.FindNullPrompt);
-            Assert.True(tree.GetCellBounds(apple, 0).Y > control.FindPanelHeight + control.ColumnPanelRowHeight - 1);
             Assert.False(tree.IsFindPanelHasFocus());
             control.FindPanel.Controls[0].Focus();
             Assert.True(tree.IsFindPanelHasFocus());

@@ -39,6 +39,28 @@ namespace TreeControlDotNET.Tests
         }
 
         [Fact]
+        public void Placement_InTheHostWindow()
+        {
+            tree.SetLocation(10, 20);
+            tree.SetSize(300, 200);
+            Rect bounds = tree.GetBounds();
+            Assert.Equal(new[] { 10, 20, 300, 200 }, new[] { bounds.X, bounds.Y, bounds.Width, bounds.Height });
+            Control control = Control.FromHandle(tree.GetHandle());
+            Assert.Same(host, control.Parent);
+            host.Show();
+            System.Drawing.Point origin = host.PointToScreen(new System.Drawing.Point(10, 20));
+            Assert.Equal(new[] { origin.X + 5, origin.Y + 7 }, new[] { tree.XToScreen(5), tree.YToScreen(7) });
+            Assert.Equal(new[] { 5, 7 }, new[] { tree.XToClient(origin.X + 5), tree.YToClient(origin.Y + 7) });
+
+            tree.HideControl();
+            Assert.False(control.Visible);
+            tree.ShowControl();
+            Assert.True(control.Visible);
+            tree.SetEnabled(false);
+            Assert.False(control.Enabled);
+        }
+
+        [Fact]
         public void Columns_KeepVisibleOrderAndNodeCellsWhenRemoved()
         {
             int root = tree.AddNode("a|1|x", -1);

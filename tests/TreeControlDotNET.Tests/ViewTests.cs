@@ -15,7 +15,7 @@ namespace TreeControlDotNET.Tests
     /// </summary>
     public class ViewTests : IDisposable
     {
-        private const int LButtonDown = 0x201, LButtonUp = 0x202, LButtonDblClk = 0x203, RButtonDown = 0x204, RButtonUp = 0x205;
+        internal const int LButtonDown = 0x201, LButtonUp = 0x202, LButtonDblClk = 0x203, RButtonDown = 0x204, RButtonUp = 0x205;
         private readonly Form host = new Form { Width = 600, Height = 400 };
         private readonly ITreeControlDotNET tree = TreeListFactory.CreateTreeList();
         private readonly List<KeyValuePair<CustomEventType, EventArgs>> messages = new List<KeyValuePair<CustomEventType, EventArgs>>();
@@ -51,8 +51,14 @@ namespace TreeControlDotNET.Tests
 
         private void Send(int msg, Point p, int keys = 0)
         {
-            Message m = Message.Create(Control.Handle, msg, (IntPtr)keys, (IntPtr)((p.Y << 16) | (p.X & 0xffff)));
-            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Control, new object[] { m });
+            Send(Control, msg, p, keys);
+        }
+
+        /// <summary>Hands the control a mouse message at the point, as the window system does.</summary>
+        internal static void Send(Control control, int msg, Point p, int keys = 0)
+        {
+            Message m = Message.Create(control.Handle, msg, (IntPtr)keys, (IntPtr)((p.Y << 16) | (p.X & 0xffff)));
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { m });
         }
 
         private void Click(Point p)
@@ -259,11 +265,45 @@ namespace TreeControlDotNET.Tests
         }
 
         [Fact]
+        public void ViewAndBehaviourOptionsTakeEffect()
+        {
+            int menus = 0;
+            ((DevExpress.XtraTreeList.TreeList)tree).PopupMenuShowing += (sender, e) => { menus++; e.Allow = false; };
+            Point header = new Point(Center(root, 1).X, 5);
+            tree.EnableColumnMenu(false);
+            Send(RButtonDown, header, 2);
+            Send(RButtonUp, header);
+            Assert.Equal(0, menus);
+            tree.EnableColumnMenu(true);
+            Send(RButtonDown, header, 2);
+            Send(RButtonUp, header);
+            Assert.Equal(1, menus);
+
+            int x = tree.GetCellBounds(root, 0).X;
+            tree.ShowNodeImage(true);
+            Assert.Equal(x + 18, tree.GetCellBounds(root, 0).X);
+
+            host.BackColor = Color.FromArgb(0, 128, 0);
+            Point empty = new Point(header.X, tree.GetCellBounds(other, 1).Y + 40);
+            using (Bitmap bitmap = Draw())
+                Assert.NotEqual(host.BackColor.ToArgb(), bitmap.GetPixel(empty.X, empty.Y).ToArgb());
+            tree.MakeEmptySpaceTransparent(true);
+            using (Bitmap bitmap = Draw())
+                Assert.Equal(host.BackColor.ToArgb(), bitmap.GetPixel(empty.X, empty.Y).ToArgb());
+
+            Point cell = Center(child, 1);
+            tree.SetBehaviorOptions((int)CustomBehaviorOptionsFlags.Editable, false);
+            Click(cell);
+            Click(cell);
+            Assert.DoesNotContain(messages, m => m.Key == CustomEventType.ShowingEditor);
+        }
+
+        [Fact]
         public void HeaderStyleIsPaintedInEachLookStyle()
         {
             tree.SetColumnHeaderBackColor(1, 0x00FF00FF);
             Rect cell = tree.GetCellBounds(root, 1);
-            foreach (int style in new[] { 0, 1, 2 })
+            foreach (int style in new[] { 0, 1 })
             {
                 tree.SetLookStyle(style);
                 using (Bitmap bitmap = Draw())

@@ -4,14 +4,12 @@ using System.Drawing;
 namespace DevExpress.Utils
 {
     public enum HorzAlignment { Default, Near, Center, Far }
-    public enum VertAlignment { Default, Top, Center, Bottom }
     public enum WordWrap { Default, NoWrap, Wrap }
     public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
 
     public class TextOptions
     {
         public HorzAlignment HAlignment { get; set; }
-        public VertAlignment VAlignment { get; set; }
         public WordWrap WordWrap { get; set; }
         public Trimming Trimming { get; set; }
     }
@@ -19,8 +17,6 @@ namespace DevExpress.Utils
     public class AppearanceOptions
     {
         public bool UseBackColor { get; set; } = true;
-        public bool UseForeColor { get; set; } = true;
-        public bool UseFont { get; set; } = true;
         public bool UseTextOptions { get; set; }
     }
 
@@ -44,7 +40,6 @@ namespace DevExpress.Utils
             result.ForeColor = ForeColor.IsEmpty ? defaults.ForeColor : ForeColor;
             result.font = font ?? defaults.font;
             result.TextOptions.HAlignment = TextOptions.HAlignment == HorzAlignment.Default ? defaults.TextOptions.HAlignment : TextOptions.HAlignment;
-            result.TextOptions.VAlignment = TextOptions.VAlignment == VertAlignment.Default ? defaults.TextOptions.VAlignment : TextOptions.VAlignment;
             result.TextOptions.WordWrap = TextOptions.WordWrap == WordWrap.Default ? defaults.TextOptions.WordWrap : TextOptions.WordWrap;
             result.TextOptions.Trimming = TextOptions.Trimming == Trimming.Default ? defaults.TextOptions.Trimming : TextOptions.Trimming;
             return result;
@@ -58,8 +53,7 @@ namespace DevExpress.Utils
             StringFormat format = new StringFormat();
             format.Alignment = TextOptions.HAlignment == HorzAlignment.Center ? StringAlignment.Center
                 : TextOptions.HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
-            format.LineAlignment = TextOptions.VAlignment == VertAlignment.Top ? StringAlignment.Near
-                : TextOptions.VAlignment == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
+            format.LineAlignment = StringAlignment.Center;
             if (TextOptions.WordWrap != WordWrap.Wrap) format.FormatFlags |= StringFormatFlags.NoWrap;
             switch (TextOptions.Trimming)
             {

@@ -7,7 +7,7 @@ using DevExpress.LookAndFeel;
 
 namespace DevExpress.Utils.Drawing
 {
-    public enum ObjectState { Normal, Hot, Pressed }
+    public enum ObjectState { Normal, Pressed }
 
     /// <summary>
     /// Graphics and the brushes and pens made for one painting pass.

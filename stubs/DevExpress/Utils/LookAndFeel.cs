@@ -4,8 +4,8 @@ using DevExpress.Utils.Drawing;
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
-    public enum ActiveLookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
+    public enum LookAndFeelStyle { Flat, Style3D, Office2003, WindowsXP }
+    public enum ActiveLookAndFeelStyle { Flat, Style3D, Office2003, WindowsXP }
 
     public class UserLookAndFeel
     {

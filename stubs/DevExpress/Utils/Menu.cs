@@ -10,10 +10,6 @@ namespace DevExpress.Utils.Menu
     {
         private readonly EventHandler click;
 
-        public DXMenuItem() : this("", null, null)
-        {
-        }
-
         public DXMenuItem(string caption, EventHandler click, Image image)
         {
             Caption = caption;
@@ -24,7 +20,6 @@ namespace DevExpress.Utils.Menu
         public string Caption { get; set; }
         public Image Image { get; set; }
         public bool Enabled { get; set; } = true;
-        public bool Visible { get; set; } = true;
         public bool BeginGroup { get; set; }
         public object Tag { get; set; }
 
@@ -61,10 +56,8 @@ namespace DevExpress.Utils.Menu
 
         public DXMenuItemCollection(DXSubMenuItem owner)
         {
-            Owner = owner;
         }
 
-        public DXSubMenuItem Owner { get; private set; }
         public int Count { get { return list.Count; } }
         public DXMenuItem this[int index] { get { return list[index]; } }
 

@@ -8,12 +8,12 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraGrid
 {
-    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+    public enum ColumnSortMode { Default, Custom }
 }
 
 namespace DevExpress.XtraTreeList.Columns
 {
-    public enum FixedStyle { None, Left, Right }
+    public enum FixedStyle { None, Left }
 
     public class TreeListColumn
     {
@@ -48,7 +48,7 @@ namespace DevExpress.XtraTreeList.Columns
                 int newWidth = Math.Max(value, 1);
                 if (newWidth == width) return;
                 width = newWidth;
-                TreeList?.OnColumnWidthChanged(this);
+                TreeList?.OnColumnWidthChanged();
             }
         }
 

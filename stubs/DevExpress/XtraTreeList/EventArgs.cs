@@ -50,19 +50,12 @@ namespace DevExpress.XtraTreeList
 
     public class CellValueChangedEventArgs : NodeEventArgs
     {
-        public CellValueChangedEventArgs(TreeListNode node, TreeListColumn column, object value) : base(node)
-        {
-            Column = column;
-            Value = value;
-        }
+        public CellValueChangedEventArgs(TreeListNode node, TreeListColumn column) : base(node) { Column = column; }
         public TreeListColumn Column { get; private set; }
-        public object Value { get; private set; }
     }
 
     public class ColumnChangedEventArgs : EventArgs
     {
-        public ColumnChangedEventArgs(TreeListColumn column) { Column = column; }
-        public TreeListColumn Column { get; private set; }
     }
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
@@ -83,18 +76,12 @@ namespace DevExpress.XtraTreeList
     /// </summary>
     public class CompareNodeValuesEventArgs : EventArgs
     {
-        public CompareNodeValuesEventArgs(TreeListNode node1, TreeListNode node2, object value1, object value2,
-            TreeListColumn column, System.Windows.Forms.SortOrder sortOrder, int result)
+        public CompareNodeValuesEventArgs(object value1, object value2, int result)
         {
-            Node1 = node1; Node2 = node2; NodeValue1 = value1; NodeValue2 = value2;
-            Column = column; SortOrder = sortOrder; Result = result;
+            NodeValue1 = value1; NodeValue2 = value2; Result = result;
         }
-        public TreeListNode Node1 { get; private set; }
-        public TreeListNode Node2 { get; private set; }
         public object NodeValue1 { get; private set; }
         public object NodeValue2 { get; private set; }
-        public TreeListColumn Column { get; private set; }
-        public System.Windows.Forms.SortOrder SortOrder { get; private set; }
         public int Result { get; set; }
     }
 

@@ -100,7 +100,7 @@ namespace DevExpress.XtraTreeList.Nodes
             TreeListColumn column = TreeList.Columns.Find(columnID);
             if (column == null) return;
             values[column] = value;
-            TreeList.OnCellValueChanged(this, column, value);
+            TreeList.OnCellValueChanged(this, column);
         }
 
         public object this[object columnID]

@@ -4,9 +4,9 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraTreeList
 {
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
-    public enum DragNodesMode { None, Single, Multiple }
-    public enum FindPanelBehavior { Filter, Search }
+    public enum DrawFocusRectStyle { None, CellFocus, RowFullFocus }
+    public enum DragNodesMode { None, Multiple }
+    public enum FindPanelBehavior { Filter }
 
     public class TreeListOptionsView
     {

@@ -4,14 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Localization;
 using DevExpress.XtraTreeList.Nodes;
-
-[assembly: InternalsVisibleTo("TreeControlDotNET.Tests")]
 
 namespace DevExpress.XtraTreeList
 {
@@ -53,12 +50,6 @@ namespace DevExpress.XtraTreeList
             }
         }
 
-        /// <summary>
-        /// The menu the last right-click built, after PopupMenuShowing, and the strip it was shown as.
-        /// </summary>
-        internal DXPopupMenu LastColumnMenu { get; private set; }
-        internal ContextMenuStrip ColumnMenuStrip { get { return columnMenuStrip; } }
-
         #region column menu
         /// <summary>
         /// Builds, offers to PopupMenuShowing and shows the menu of a header or of the header panel
@@ -71,7 +62,6 @@ namespace DevExpress.XtraTreeList
             if (menu == null) return;
             PopupMenuShowingEventArgs e = new PopupMenuShowingEventArgs(menu, hitInfo.MousePoint);
             PopupMenuShowing?.Invoke(this, e);
-            LastColumnMenu = menu;
             if (!e.Allow || menu.Items.Count == 0) return;
             ShowMenu(menu, hitInfo.MousePoint);
         }
@@ -129,7 +119,7 @@ namespace DevExpress.XtraTreeList
         }
 
         /// <summary>
-        /// Shows the visible items as a context menu at the point; BeginGroup puts a separator
+        /// Shows the items as a context menu at the point; BeginGroup puts a separator
         /// before an item. Picking an item calls its click handler.
         /// </summary>
         private void ShowMenu(DXPopupMenu menu, Point point)
@@ -137,7 +127,6 @@ namespace DevExpress.XtraTreeList
             ContextMenuStrip strip = new ContextMenuStrip();
             foreach (DXMenuItem item in menu.Items)
             {
-                if (!item.Visible) continue;
                 if (item.BeginGroup && strip.Items.Count > 0) strip.Items.Add(new ToolStripSeparator());
                 ToolStripMenuItem stripItem = new ToolStripMenuItem(item.Caption, item.Image) { Enabled = item.Enabled };
                 DXMenuItem target = item;
@@ -158,21 +147,13 @@ namespace DevExpress.XtraTreeList
         }
 
         /// <summary>
-        /// Shows the column chooser at the screen location, or at the control's bottom right for
-        /// DefaultPoint, kept on the screen. It takes the size of the last chooser. When one is open
-        /// it is only activated.
+        /// Shows the column chooser at the screen location, kept on the screen. It takes the size of
+        /// the last chooser.
         /// </summary>
         public virtual void ColumnsCustomization(Point location)
         {
-            if (CustomizationForm != null)
-            {
-                CustomizationForm.Activate();
-                return;
-            }
             TreeListCustomizationForm form = new TreeListCustomizationForm(this, this);
             Size size = CustomizationFormBounds.Size.IsEmpty ? form.Size : CustomizationFormBounds.Size;
-            if (location == XtraEditors.Customization.CustomizationFormBase.DefaultPoint)
-                location = PointToScreen(new Point(Width - size.Width, Height - size.Height));
             form.Bounds = new Rectangle(Utils.ControlUtils.CalcLocation(location, location, size), size);
             form.FormClosed += (sender, e) => ForgetCustomizationForm(form);
             CustomizationForm = form;
@@ -325,7 +306,6 @@ namespace DevExpress.XtraTreeList
         public TreeListCustomizationForm(TreeList treeList, Control owner)
         {
             TreeList = treeList;
-            OwnerControl = owner;
             Text = "Customization";
             list.DoubleClick += (sender, e) => ShowSelectedColumn();
             Controls.Add(list);
@@ -337,7 +317,6 @@ namespace DevExpress.XtraTreeList
         }
 
         public TreeList TreeList { get; private set; }
-        public Control OwnerControl { get; private set; }
 
         /// <summary>
         /// The hidden columns listed, in column order.
@@ -346,8 +325,6 @@ namespace DevExpress.XtraTreeList
         {
             get { return list.Items.Cast<ColumnItem>().Select(item => item.Column).ToList(); }
         }
-
-        internal ListBox ColumnList { get { return list; } }
 
         /// <summary>
         /// What a double-click does: shows the selected column again.

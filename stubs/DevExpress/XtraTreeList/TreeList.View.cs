@@ -206,9 +206,7 @@ namespace DevExpress.XtraTreeList
         {
             get
             {
-                if (SelectImageList == null) return 0;
-                ImageList images = SelectImageList as ImageList;
-                return images != null ? images.ImageSize.Width + 2 : 18;
+                return SelectImageList == null ? 0 : ((ImageList)SelectImageList).ImageSize.Width + 2;
             }
         }
 
@@ -902,14 +900,13 @@ namespace DevExpress.XtraTreeList
         }
 
         /// <summary>
-        /// Sorts ascending, or descending when already ascending; without Shift the other columns
-        /// stop sorting.
+        /// Sorts by this column alone: ascending, or descending when already ascending.
         /// </summary>
         private void SortByClick(TreeListColumn column)
         {
             SortOrder order = column.SortOrder == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
             BeginUpdate();
-            if ((ModifierKeys & Keys.Shift) == 0) ClearSorting();
+            ClearSorting();
             column.SortOrder = order;
             EndUpdate();
         }

@@ -371,17 +371,17 @@ namespace DevExpress.XtraTreeList
         #endregion
 
         #region values and sorting
-        internal void OnCellValueChanged(TreeListNode node, TreeListColumn column, object value)
+        internal void OnCellValueChanged(TreeListNode node, TreeListColumn column)
         {
             if (sortedColumns.Contains(column)) SortList(node.Owner);
             Invalidate();
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value));
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column));
         }
 
-        internal void OnColumnWidthChanged(TreeListColumn column)
+        internal void OnColumnWidthChanged()
         {
             LayoutChanged();
-            ColumnWidthChanged?.Invoke(this, new ColumnChangedEventArgs(column));
+            ColumnWidthChanged?.Invoke(this, new ColumnChangedEventArgs());
         }
 
         internal void OnSortChanged(TreeListColumn column)
@@ -427,7 +427,7 @@ namespace DevExpress.XtraTreeList
                 int result = CompareValues(value1, value2);
                 if (column.SortMode == XtraGrid.ColumnSortMode.Custom && CompareNodeValues != null)
                 {
-                    CompareNodeValuesEventArgs e = new CompareNodeValuesEventArgs(node1, node2, value1, value2, column, column.SortOrder, result);
+                    CompareNodeValuesEventArgs e = new CompareNodeValuesEventArgs(value1, value2, result);
                     CompareNodeValues(this, e);
                     result = e.Result;
                 }
