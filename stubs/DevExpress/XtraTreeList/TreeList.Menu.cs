@@ -257,13 +257,13 @@ namespace DevExpress.XtraTreeList
 
         /// <summary>
         /// Called FindDelay ms after the last keystroke: the box's text becomes the find text, and
-        /// with the Filter behavior the nodes are filtered by it.
+        /// the nodes are filtered by it (Filter is the only behavior).
         /// </summary>
         private void ApplyFindText()
         {
             findTimer.Stop();
             FindFilterText = findBox.Text;
-            if (OptionsFind.Behavior == FindPanelBehavior.Filter) FilterNodes();
+            FilterNodes();
         }
 
         /// <summary>
