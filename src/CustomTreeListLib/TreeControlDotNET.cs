@@ -142,34 +142,36 @@ namespace CustomTreeListLib
         }
 
         /// <summary>
-        /// Turns painting on or off. BeginUpdate and EndUpdate must stay paired, so callers go
-        /// through ReDraw or the Push/Pop pair rather than calling this twice with the same value.
+        /// Turns painting on or off. BeginUpdate and EndUpdate stay paired: BeginUpdate only when
+        /// painting goes from on to off, EndUpdate only when it goes from off to on. Turning it on
+        /// always repaints.
         /// </summary>
         void ReDraw_(bool ReDraw)
         {
             // Any change made through here resets the nesting count, so a following Pop does
             // nothing until the next Push.
             m_redrawCount = 0;
+            bool wasReDraw = fReDraw;
             this.fReDraw = ReDraw;
             if(fReDraw)
             {
-                EndUpdate();
+                if(!wasReDraw)
+                    EndUpdate();
                 Refresh();
             }
-            else
+            else if(wasReDraw)
             {
                 BeginUpdate();
             }
         }
         /// <summary>
-        /// Unwinds every outstanding Push before applying the explicit state, unless that state is
-        /// already in force. After this call the nesting count is always 0.
+        /// Unwinds every outstanding Push before applying the explicit state. After this call the
+        /// nesting count is always 0.
         /// </summary>
         public void ReDraw(bool ReDraw)
         {
             while(m_redrawCount != 0)
             PopDisableRedraw();
-            if(ReDraw != fReDraw)
             ReDraw_(ReDraw);
             
         }

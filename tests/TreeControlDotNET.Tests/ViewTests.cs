@@ -149,6 +149,13 @@ namespace TreeControlDotNET.Tests
             tree.PopDisableRedraw();
             using (Bitmap bitmap = Draw())
                 Assert.Equal(Argb(0x000000FF), Back(bitmap, other, 1).ToArgb());
+            tree.ReDraw(false);
+            tree.PushDisableRedraw();
+            tree.PopDisableRedraw();
+            tree.SetCellBackColor(other, 1, 0x0000FF00);
+            tree.ReDraw(true);
+            using (Bitmap bitmap = Draw())
+                Assert.Equal(Argb(0x0000FF00), Back(bitmap, other, 1).ToArgb());
         }
 
         [Fact]
