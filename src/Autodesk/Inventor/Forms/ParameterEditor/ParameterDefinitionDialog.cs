@@ -187,6 +187,7 @@ public class ParameterDefinitionDialog : Autodesk.Inventor.Forms.CommonForm
 
     private void defineListButton_Click(object sender, EventArgs e)
     {
+        m_valueListEditDialog?.Dispose();
         m_valueListEditDialog = new ValueListEditDialog(m_parameterInfo);
         var result = m_valueListEditDialog.ShowDialog();
 
@@ -315,6 +316,11 @@ public class ParameterDefinitionDialog : Autodesk.Inventor.Forms.CommonForm
         if (disposing && components is not null)
         {
             components.Dispose();
+        }
+
+        if (disposing)
+        {
+            m_valueListEditDialog?.Dispose();
         }
 
         base.Dispose(disposing);
