@@ -140,6 +140,11 @@ internal class CustomDrawer
         {
             g.DrawImage(img, x, y, imageWidth, imageHeight);
         }
+        if (Hot)
+        {
+            // The inverted copy is made for this draw alone.
+            img.Dispose();
+        }
         r.X += imageWidth;
         r.Width -= imageWidth;
     }
@@ -207,6 +212,10 @@ internal class CustomDrawer
         else
         {
             g.DrawImage(img, x, y, imageWidth, imageHeight);
+        }
+        if (Hot)
+        {
+            img.Dispose();
         }
         rCross.X = x;
         rCross.Y = y;

@@ -55,6 +55,6 @@ internal class CustomTreeListCell
     
     public IntPtr GetStyle() 
     {
-        return Marshal.GetIUnknownForObject(cellStyle);
+        return cellStyle == null ? IntPtr.Zero : Marshal.GetIUnknownForObject(cellStyle);
     }
 }

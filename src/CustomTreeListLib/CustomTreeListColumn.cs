@@ -192,11 +192,11 @@ internal class CustomTreeListColumn : TreeListColumn
     
     public IntPtr GetColumnStyle() 
     {
-        return Marshal.GetIUnknownForObject(this.columnStyle);
+        return this.columnStyle == null ? IntPtr.Zero : Marshal.GetIUnknownForObject(this.columnStyle);
     }
     
     public IntPtr GetColumnHeaderStyle() 
     {
-        return Marshal.GetIUnknownForObject(this.columnHeaderStyle);
+        return this.columnHeaderStyle == null ? IntPtr.Zero : Marshal.GetIUnknownForObject(this.columnHeaderStyle);
     }
 }

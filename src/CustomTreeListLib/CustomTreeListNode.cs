@@ -118,11 +118,13 @@ internal class CustomTreeListNode : TreeListNode
     }
     
     /// <summary>
-    /// Returns a COM IUnknown for the host, and the host owns the reference it receives.
+    /// Returns a COM IUnknown for the host, and the host owns the reference it receives. A root
+    /// node has no parent and returns IntPtr.Zero.
     /// </summary>
     public IntPtr GetParentNode() 
     {
-        return Marshal.GetIUnknownForObject(base.ParentNode as CustomTreeListNode);
+        CustomTreeListNode parent = base.ParentNode as CustomTreeListNode;
+        return parent == null ? IntPtr.Zero : Marshal.GetIUnknownForObject(parent);
     }
     
     public IntPtr GetChildNode(int index) 

@@ -279,13 +279,15 @@ namespace CustomTreeListLib
         }
 
         /// <summary>
-        /// The customization form is disposed before the base class so that it does not outlive the
-        /// control.
+        /// The customization form, and the components container with the tooltip controller, are
+        /// disposed before the base class so that they do not outlive the control.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if(CustomizationForm != null)
                 CustomizationForm.Dispose();
+            if(disposing && components != null)
+                components.Dispose();
             base.Dispose(disposing);
         }
         /// <summary>
@@ -1575,7 +1577,8 @@ namespace CustomTreeListLib
         }
 
         /// <summary>
-        /// Returns -1 for an empty cell array or when the base control throws ArgumentException.
+        /// Returns -1 for an empty cell array, for a parent id with no node, or when the base control
+        /// throws ArgumentException.
         /// The node is created first and then every cell gets its own style object, so GetCellStyle
         /// never has to create one later for these cells.
         /// </summary>
@@ -1596,6 +1599,10 @@ namespace CustomTreeListLib
                     parametersArray[i] = ci[i].value;
                 }
                 CustomTreeListNode node = this.AddObjectNode(parametersArray, parentID);
+                if (node == null)
+                {
+                    return id;
+                }
                 // IntPtr.Zero means "no tag", which leaves Tag null so GetNodeTag reports Zero as
                 // well.
                 if (rowInfo.iNodeTag != IntPtr.Zero)
@@ -1652,14 +1659,14 @@ namespace CustomTreeListLib
         }
 
         /// <summary>
-        /// Unlike AddNodeEx, this returns no -1 when the node cannot be added.
+        /// Like AddNodeEx, this returns -1 for a parent id with no node.
         /// </summary>
         public int AddNode(System.String parameters, int parentNodeId)
         {
 
             object[] parametersArray = this.ParseParameters(parameters, this.delimiter);
             CustomTreeListNode node = this.AddObjectNode(parametersArray, parentNodeId);
-            return node.Id;
+            return node == null ? InvalidNodeId : node.Id;
         }
 
         public void SetColumnCustomMenuName(string name)
@@ -2874,7 +2881,7 @@ namespace CustomTreeListLib
                         }
                      }
                        
-                    
+                    pen.Dispose();
                 e.Handled = true;
                 return;
                 }
@@ -2885,6 +2892,7 @@ namespace CustomTreeListLib
                         defaultFont.Style | FontStyle.Bold, defaultFont.Unit, cellStyle.FontGdiCharSet,
                         defaultFont.GdiVerticalFont);
                     e.Appearance.DrawString(e.Cache, cellStyle.DisplayText == null ? e.CellText : cellStyle.DisplayText, cellBounds, cellFont, cellStyle.ForeBrush, e.Appearance.GetStringFormat());
+                    cellFont.Dispose();
                     e.Handled = true;
                 }
                 // The underlined text starts 20 pixels to the right of the cell bounds.
@@ -2897,6 +2905,7 @@ namespace CustomTreeListLib
                         defaultFont.Style | FontStyle.Underline, defaultFont.Unit, cellStyle.FontGdiCharSet,
                         defaultFont.GdiVerticalFont);
                     e.Appearance.DrawString(e.Cache, e.CellText, cellRect, cellFont, cellStyle.ForeBrush, e.Appearance.GetStringFormat());
+                    cellFont.Dispose();
                     e.Handled = true;
                 }
                 if (cellStyle.ID_Image != null)
@@ -2923,6 +2932,8 @@ namespace CustomTreeListLib
                             cellFont, cellStyle.ForeBrush, e.Appearance.GetStringFormat());
                         if (cellStyle.FontUnderLine)
                         {
+                            if (cellFont != defaultFont)
+                                cellFont.Dispose();
                             cellFont = new Font(cellStyle.FontName, cellStyle.FontSize,
                                 defaultFont.Style | FontStyle.Underline, defaultFont.Unit, cellStyle.FontGdiCharSet,
                                 defaultFont.GdiVerticalFont);
@@ -2931,6 +2942,8 @@ namespace CustomTreeListLib
                         // font, otherwise the same font.
                         e.Appearance.DrawString(e.Cache, cellStyle.DisplayText == null ? e.CellText : cellStyle.DisplayText, cellBounds,
                             cellFont, cellStyle.ForeBrush, e.Appearance.GetStringFormat());
+                        if (cellFont != defaultFont)
+                            cellFont.Dispose();
                     }
 
                     if (e.Focused)
@@ -2946,13 +2959,16 @@ namespace CustomTreeListLib
                     {
                         // The state image is placed from the control's left bounds. The bounds it
                         // reports are stored as the Tag of the node at the cell's top-left corner,
-                        // and GetPictureBounds reads them back from there.
+                        // and GetPictureBounds reads them back from there. A tag that the host gave
+                        // the node is kept instead.
                         cellBounds.X = this.Bounds.X;
                         Rectangle oldCellBounds = e.Bounds;
                         Rect oldPictureBounds = new Rect();
                         this.customDrawer.DrawStateImage(e.Graphics, ref cellBounds, cellStyle.ID_ImageState, bSelected, ref oldPictureBounds);
                         int row = this.GetRowByPoint(oldCellBounds.X, oldCellBounds.Y);
-                        this.SetNodeTag(row, oldPictureBounds);
+                        object tag = this.GetNodeTag(row);
+                        if (tag is Rect || IntPtr.Zero.Equals(tag))
+                            this.SetNodeTag(row, oldPictureBounds);
                     }
                     e.Handled = true;
                 }
@@ -3057,7 +3073,8 @@ namespace CustomTreeListLib
             {
                 Rectangle cellBounds = e.Bounds; //draw on image cell.
                 //set background color
-                e.Graphics.FillRectangle(new SolidBrush(e.Appearance.BackColor), cellBounds);
+                using (SolidBrush backBrush = new SolidBrush(e.Appearance.BackColor))
+                    e.Graphics.FillRectangle(backBrush, cellBounds);
                 //draw state image.
                 customDrawer.DrawPicture(e.Graphics, ref cellBounds, rowStyle.ID_Image, false, false);
 

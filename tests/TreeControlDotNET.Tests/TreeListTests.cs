@@ -114,6 +114,8 @@ namespace TreeControlDotNET.Tests
             Assert.Equal(new IntPtr(42), tree.GetNodeTag(id));
             Assert.Equal(id, tree.GetParentNodeId(child));
             Assert.Equal(-1, tree.AddNodeEx(new _RowInfo(), -1));
+            Assert.Equal(-1, tree.AddNodeEx(row, 99));
+            Assert.Equal(-1, tree.AddNode("r", 99));
             Assert.Equal(IntPtr.Zero, tree.GetNodeTag(tree.AddNode("q", -1)));
         }
 
