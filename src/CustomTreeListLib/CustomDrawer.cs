@@ -71,7 +71,7 @@ internal class CustomDrawer
     public void DrawPicture(Graphics g, ref System.Drawing.Rectangle r,
         object ID_Image, bool Hot, bool bHoriCenter)
     {
-        ImageContainer container = (ImageContainer)imageCollection[ID_Image];
+        ImageContainer container = imageCollection[ID_Image];
         if (container == null)
         {
             return;
@@ -164,7 +164,7 @@ internal class CustomDrawer
     /// </summary>
     public void DrawStateImage(Graphics g, ref Rectangle r, object ID_ImageState, bool Hot, ref Rect rCross)
     {
-        ImageContainer container = (ImageContainer)imageCollection[ID_ImageState];
+        ImageContainer container = imageCollection[ID_ImageState];
         if (container == null)
         {
             return;

@@ -1717,12 +1717,9 @@ namespace CustomTreeListLib
             OptionsFind.FindNullPrompt = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.TYPEKEYWORD);
         }
 
-        /// <summary>
-        /// The find text is converted to a string first, so an empty filter reads as empty.
-        /// </summary>
         public bool IsFindTextEmpty()
         {
-            return string.IsNullOrEmpty(this.FindFilterText.ToString());
+            return string.IsNullOrEmpty(this.FindFilterText);
         }
 
         public bool IsFindPanelHasFocus()
@@ -3014,7 +3011,7 @@ namespace CustomTreeListLib
                 HeaderObjectPainter painter = e.Painter as HeaderObjectPainter;
                 info.Appearance.BackColor = columnHeaderStyle.BackColor;
                 if (this.LookAndFeel.ActiveStyle != DevExpress.LookAndFeel.ActiveLookAndFeelStyle.WindowsXP)
-                    painter.ButtonPainter.DrawObject(info as DevExpress.Utils.Drawing.ObjectInfoArgs);
+                    painter.ButtonPainter.DrawObject(info);
                 else
                 {
                     SkinHeaderObjectPainter skinHeaderPainter = painter as SkinHeaderObjectPainter;
@@ -3022,14 +3019,14 @@ namespace CustomTreeListLib
                     {
                         EmbeddedLookAndFeel skinPaintProvider = skinHeaderPainter.Provider as EmbeddedLookAndFeel;
                         if (skinPaintProvider != null)
-                            skinPaintProvider.Painter.Button.DrawObject(info as DevExpress.Utils.Drawing.ObjectInfoArgs);
+                            skinPaintProvider.Painter.Button.DrawObject(info);
                     }
                 }
-                Rectangle rectangle =  painter.GetObjectClientRectangle(info as ObjectInfoArgs);
+                Rectangle rectangle =  painter.GetObjectClientRectangle(info);
                 Point point = new Point(rectangle.X - info.TopLeft.X, rectangle.Y - info.TopLeft.Y);
                 // The sort glyphs are left out in both custom menu modes.
                 if (!this.bStylesColumnMenu && !this.bCustomEqnStyleColMenu) //skip sorting symbols
-                    info.InnerElements.DrawObjects(info as DevExpress.Utils.Drawing.ObjectInfoArgs, info.Cache, point);
+                    info.InnerElements.DrawObjects(info, info.Cache, point);
 
                 rectangle = info.CaptionRect;
                 rectangle.Offset(point);
@@ -3143,44 +3140,44 @@ namespace CustomTreeListLib
                 {
                     // Each built-in item carries its TreeListStringId in Tag, so items are renamed
                     // by id and not by position.
-                    TreeListStringId menuItemID = (TreeListStringId)((DXSubMenuItem)e.Menu).Items[i].Tag;
+                    TreeListStringId menuItemID = (TreeListStringId)e.Menu.Items[i].Tag;
 
                     if (menuItemID.Equals(TreeListStringId.MenuColumnSortAscending))
                     {
-                        ((DXSubMenuItem)e.Menu).Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.SORTASCENDING);
+                        e.Menu.Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.SORTASCENDING);
                     }
                     else if (menuItemID.Equals(TreeListStringId.MenuColumnSortDescending))
                     {
-                        ((DXSubMenuItem)e.Menu).Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.SORTDESCENDING);
+                        e.Menu.Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.SORTDESCENDING);
                     }
                     else if (menuItemID.Equals(TreeListStringId.MenuColumnColumnCustomization))
                     {
-                        ((DXSubMenuItem)e.Menu).Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.COLUMNCHOOSER);
+                        e.Menu.Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.COLUMNCHOOSER);
                     }
                     else if (menuItemID.Equals(TreeListStringId.MenuColumnBestFit))
                     {
-                        ((DXSubMenuItem)e.Menu).Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFIT);
+                        e.Menu.Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFIT);
                     }
                     else if (menuItemID.Equals(TreeListStringId.MenuColumnBestFitAllColumns))
                     {
-                        ((DXSubMenuItem)e.Menu).Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFITALLCOLUMNS);
+                        e.Menu.Items[i].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFITALLCOLUMNS);
                     }
                     else if (menuItemID.Equals(TreeListStringId.MenuColumnClearSorting))
                     {
-                       headerMenuItems.Add(((DXSubMenuItem)e.Menu).Items[i]);
+                       headerMenuItems.Add(e.Menu.Items[i]);
                     }
                     else if (menuItemID.Equals(TreeListStringId.MenuColumnMultiColumnCustomStyle))
                     {
-                        headerMenuItems.Add(((DXSubMenuItem)e.Menu).Items[i]);
+                        headerMenuItems.Add(e.Menu.Items[i]);
                     }
                 }
                 // Items are removed after the loop so that the index used in the loop stays valid.
                 foreach (DXMenuItem headerMenuItem in headerMenuItems)
                 {
-                    ((DXSubMenuItem)e.Menu).Items.Remove(headerMenuItem);
+                    e.Menu.Items.Remove(headerMenuItem);
                 }
 
-                ((DXSubMenuItem)e.Menu).Items[2].Enabled = this.bEnableColumnCustomizationMenu;
+                e.Menu.Items[2].Enabled = this.bEnableColumnCustomizationMenu;
 
                 // In the styles mode the first three items are dropped. Column 0 only offers table
                 // paste and copy. Later columns also offer insert, delete (only with more than two
@@ -3193,22 +3190,22 @@ namespace CustomTreeListLib
                         nAbsoluteIndex = Columns.IndexOf(hitInfo.Column);
                     }
 
-                    ((DXSubMenuItem)e.Menu).Items.BeginUpdate();
-                    ((DXSubMenuItem)e.Menu).Items.RemoveAt(2);
-                    ((DXSubMenuItem)e.Menu).Items.RemoveAt(1);
-                    ((DXSubMenuItem)e.Menu).Items.RemoveAt(0);
-                    ((DXSubMenuItem)e.Menu).Items[0].BeginGroup = false;
-                    ((DXSubMenuItem)e.Menu).Items[1].BeginGroup = false;
+                    e.Menu.Items.BeginUpdate();
+                    e.Menu.Items.RemoveAt(2);
+                    e.Menu.Items.RemoveAt(1);
+                    e.Menu.Items.RemoveAt(0);
+                    e.Menu.Items[0].BeginGroup = false;
+                    e.Menu.Items[1].BeginGroup = false;
                     if (nAbsoluteIndex == 0)
                     {
                         string s_PasteTable = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BENDTABLEPASTETABLE);
                         string s_CopyTable = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BENDTABLECOPYTABLE);
 
-                        ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_PasteTable, new EventHandler(this.MenuItemPasteTable), null));
-                        ((DXSubMenuItem)e.Menu).Items[2].BeginGroup = true;
-                        ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_CopyTable, new EventHandler(this.MenuItemCopyTable), null));
+                        e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_PasteTable, new EventHandler(this.MenuItemPasteTable), null));
+                        e.Menu.Items[2].BeginGroup = true;
+                        e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_CopyTable, new EventHandler(this.MenuItemCopyTable), null));
 
-                        ((DXSubMenuItem)e.Menu).Items.EndUpdate();
+                        e.Menu.Items.EndUpdate();
                         // The clicked column is focused so that the menu handlers, which read the
                         // focused column, act on it.
                         this.SetFocusedCol(nAbsoluteIndex);
@@ -3221,64 +3218,64 @@ namespace CustomTreeListLib
                         string s_PasteTable = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BENDTABLEPASTETABLE);
                         string s_CopyTable = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BENDTABLECOPYTABLE);
 
-                        ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_InsertColumn, new EventHandler(this.MenuItemInsertColumn_Click), null));
-                        ((DXSubMenuItem)e.Menu).Items[2].BeginGroup = true;
+                        e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_InsertColumn, new EventHandler(this.MenuItemInsertColumn_Click), null));
+                        e.Menu.Items[2].BeginGroup = true;
 
                         if (this.Columns.Count > 2)
                         {
-                            ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_DeleteColumn, new EventHandler(this.MenuItemDeleteColumn_Click), null));
-                            ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_PasteData, new EventHandler(this.MenuItemPasteData), null)); 
-                            ((DXSubMenuItem)e.Menu).Items[4].BeginGroup = true;
+                            e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_DeleteColumn, new EventHandler(this.MenuItemDeleteColumn_Click), null));
+                            e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_PasteData, new EventHandler(this.MenuItemPasteData), null)); 
+                            e.Menu.Items[4].BeginGroup = true;
                         }
                         else
                         {
-                            ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_PasteData, new EventHandler(this.MenuItemPasteData), null));
-                            ((DXSubMenuItem)e.Menu).Items[3].BeginGroup = true; 
+                            e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_PasteData, new EventHandler(this.MenuItemPasteData), null));
+                            e.Menu.Items[3].BeginGroup = true; 
                         }
-                        ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_PasteTable, new EventHandler(this.MenuItemPasteTable), null));
-                        ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_CopyTable, new EventHandler(this.MenuItemCopyTable), null));
-                        ((DXSubMenuItem)e.Menu).Items.EndUpdate();
+                        e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_PasteTable, new EventHandler(this.MenuItemPasteTable), null));
+                        e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(s_CopyTable, new EventHandler(this.MenuItemCopyTable), null));
+                        e.Menu.Items.EndUpdate();
                         this.SetFocusedCol(nAbsoluteIndex);
                     }
                     else
                     {
-                        ((DXSubMenuItem)e.Menu).Items.EndUpdate();
+                        e.Menu.Items.EndUpdate();
                     }
                 }
                 else if (this.bCustomEqnStyleColMenu)
                 {
-                    ((DXSubMenuItem)e.Menu).Items.BeginUpdate();
-                    ((DXSubMenuItem)e.Menu).Items.RemoveAt(3);
-                    ((DXSubMenuItem)e.Menu).Items.RemoveAt(2);
-                    ((DXSubMenuItem)e.Menu).Items.RemoveAt(1);
-                    ((DXSubMenuItem)e.Menu).Items.RemoveAt(0);
-                    ((DXSubMenuItem)e.Menu).Items[0].BeginGroup = false;
+                    e.Menu.Items.BeginUpdate();
+                    e.Menu.Items.RemoveAt(3);
+                    e.Menu.Items.RemoveAt(2);
+                    e.Menu.Items.RemoveAt(1);
+                    e.Menu.Items.RemoveAt(0);
+                    e.Menu.Items[0].BeginGroup = false;
 
-                    ((DXSubMenuItem)e.Menu).Items.EndUpdate();
+                    e.Menu.Items.EndUpdate();
                 }
                 else
                 {
                     // Positions 0 and 1 are the sort items, and position 2 is the column chooser.
                     if (this.bShowSortMenuItems)
                     {
-                        ((DXSubMenuItem)e.Menu).Items[0].Enabled = this.bEnableSortAsendingMenu;
-                        ((DXSubMenuItem)e.Menu).Items[1].Enabled = this.bEnableSortDesendingMenu;
+                        e.Menu.Items[0].Enabled = this.bEnableSortAsendingMenu;
+                        e.Menu.Items[1].Enabled = this.bEnableSortDesendingMenu;
                         if (!this.bEnableColumnCustomizationMenu)
                         {
-                            ((DXSubMenuItem)e.Menu).Items.BeginUpdate();
-                            ((DXSubMenuItem)e.Menu).Items.RemoveAt(2);
-                            ((DXSubMenuItem)e.Menu).Items.EndUpdate();
+                            e.Menu.Items.BeginUpdate();
+                            e.Menu.Items.RemoveAt(2);
+                            e.Menu.Items.EndUpdate();
                         }
 
-                        ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(cstrClearSortingMenuItem, new EventHandler(this.MenuItemClearSorting_Click), null));
+                        e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(cstrClearSortingMenuItem, new EventHandler(this.MenuItemClearSorting_Click), null));
                     }
                     else
                     {
-                        ((DXSubMenuItem)e.Menu).Items.BeginUpdate();
-                        ((DXSubMenuItem)e.Menu).Items.RemoveAt(1);
-                        ((DXSubMenuItem)e.Menu).Items.RemoveAt(0);
-                        ((DXSubMenuItem)e.Menu).Items[0].BeginGroup = false;
-                        ((DXSubMenuItem)e.Menu).Items.EndUpdate();
+                        e.Menu.Items.BeginUpdate();
+                        e.Menu.Items.RemoveAt(1);
+                        e.Menu.Items.RemoveAt(0);
+                        e.Menu.Items[0].BeginGroup = false;
+                        e.Menu.Items.EndUpdate();
                     }
 
                 }
@@ -3288,22 +3285,22 @@ namespace CustomTreeListLib
                 // Over the panel, the longer menu is expected in the order sort ascending, sort
                 // descending, chooser, best fit, best fit all. The short one is expected to hold
                 // only the chooser and best fit all.
-                if (((DXSubMenuItem)e.Menu).Items.Count > 4)
+                if (e.Menu.Items.Count > 4)
                 {
-                    ((DXSubMenuItem)e.Menu).Items[0].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.SORTASCENDING);
-                    ((DXSubMenuItem)e.Menu).Items[1].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.SORTDESCENDING);
-                    ((DXSubMenuItem)e.Menu).Items[2].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.COLUMNCHOOSER);
-                    ((DXSubMenuItem)e.Menu).Items[3].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFIT);
-                    ((DXSubMenuItem)e.Menu).Items[4].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFITALLCOLUMNS);
+                    e.Menu.Items[0].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.SORTASCENDING);
+                    e.Menu.Items[1].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.SORTDESCENDING);
+                    e.Menu.Items[2].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.COLUMNCHOOSER);
+                    e.Menu.Items[3].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFIT);
+                    e.Menu.Items[4].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFITALLCOLUMNS);
                 }
                 else
                 {
-                    ((DXSubMenuItem)e.Menu).Items[0].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.COLUMNCHOOSER);
-                    ((DXSubMenuItem)e.Menu).Items[1].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFITALLCOLUMNS);
+                    e.Menu.Items[0].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.COLUMNCHOOSER);
+                    e.Menu.Items[1].Caption = this.LoadStringFromResource(TreeControlDotNET_Utilities.EContextMenuStringId.BESTFITALLCOLUMNS);
                 }
 
-                ((DXSubMenuItem)e.Menu).Items[0].Enabled = false;
-                ((DXSubMenuItem)e.Menu).Items.Add(new DevExpress.Utils.Menu.DXMenuItem(cstrClearSortingMenuItem, new EventHandler(this.MenuItemClearSorting_Click), null));
+                e.Menu.Items[0].Enabled = false;
+                e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(cstrClearSortingMenuItem, new EventHandler(this.MenuItemClearSorting_Click), null));
             }
         }
 
