@@ -160,29 +160,25 @@ internal class CellStyle
     public void SetBackColor(int iBackColor)
     {
         Color c = Color.FromArgb(iBackColor);
-        Color c1 = Color.FromArgb(c.B, c.G, c.R);
-        this.BackColor = c1;
+        this.BackColor = Color.FromArgb(c.B, c.G, c.R);
     }
 
     public void SetForeColor(int iForeColor)
     {
         Color c = Color.FromArgb(iForeColor);
-        Color c1 = Color.FromArgb(c.B, c.G, c.R);
-        this.ForeColor = c1;
+        this.ForeColor = Color.FromArgb(c.B, c.G, c.R);
     }
 
     public void SetSelectedBackColor(int iSelectedBackColor)
     {
         Color c = Color.FromArgb(iSelectedBackColor);
-        Color c1 = Color.FromArgb(c.B, c.G, c.R);
-        this.SelectedBackColor = c1;
+        this.SelectedBackColor = Color.FromArgb(c.B, c.G, c.R);
     }
 
     public void SetSelectedForeColor(int iSelectedForeColor)
     {
         Color c = Color.FromArgb(iSelectedForeColor);
-        Color c1 = Color.FromArgb(c.B, c.G, c.R);
-        this.SelectedForeColor = c1;
+        this.SelectedForeColor = Color.FromArgb(c.B, c.G, c.R);
     }
 
     public void SetFontName(string fontName)

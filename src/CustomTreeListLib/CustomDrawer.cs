@@ -85,9 +85,8 @@ internal class CustomDrawer
                 // than drawn uninverted.
                 img = GetHotImage(img as Bitmap);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                img = null;
                 return;
             }
         }
@@ -176,9 +175,8 @@ internal class CustomDrawer
             {
                 img = GetHotImage(img as Bitmap);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                img = null;
                 return;
             }
         }
@@ -196,8 +194,7 @@ internal class CustomDrawer
             imageHeight = img.Height;
         }
         this.ApplyUIScale(ref useImageDimension, ref imageWidth, ref imageHeight);
-        int x;
-        x = r.X;
+        int x = r.X;
         int deltaH = (r.Height - imageHeight) / 2;
         if (deltaH < 0)
         {

@@ -180,14 +180,12 @@ internal class CustomTreeListColumn : TreeListColumn
     /// </summary>
     public int GetSortOrder() 
     {
-        CustomSortOrder sortOrder = EnumTypeConverter.GetCustomSortOrder(base.SortOrder);
-        return (int)sortOrder;
+        return (int)EnumTypeConverter.GetCustomSortOrder(base.SortOrder);
     }
     
     public void SetSortOrder(int iSortOrder) 
     {
-        CustomSortOrder sortOrder = (CustomSortOrder)iSortOrder;
-        base.SortOrder = EnumTypeConverter.GetSortOrder(sortOrder);
+        base.SortOrder = EnumTypeConverter.GetSortOrder((CustomSortOrder)iSortOrder);
     }
     
     public IntPtr GetColumnStyle() 

@@ -52,7 +52,6 @@ internal class CustomTreeListHitInfo
     
     public int GetHitInfoType() 
     {
-        CustomHitInfoType customHitInfoType = EnumTypeConverter.GetCustomHitInfoType(hitInfo.HitInfoType);
-        return (int)customHitInfoType;
+        return (int)EnumTypeConverter.GetCustomHitInfoType(hitInfo.HitInfoType);
     }
 }

@@ -52,8 +52,7 @@ internal class CustomTreeListNode : TreeListNode
         // Cells are sized to the column count at creation. The column collection's change
         // operations keep this in step when columns are added or removed.
         this.rowHeight = base.TreeList.RowHeight;
-        object[] objArr = new object[base.TreeList.Columns.Count];
-        this.cells = new ArrayList(objArr);
+        this.cells = new ArrayList(new object[base.TreeList.Columns.Count]);
     }
     
     public int GetId() 
@@ -107,8 +106,7 @@ internal class CustomTreeListNode : TreeListNode
     public int GetChildIndex(int nodeId) 
     {
         TreeListNode node = base.TreeList.FindNodeByID(nodeId);
-        int index = base.Nodes.IndexOf(node);
-        return index;
+        return base.Nodes.IndexOf(node);
     }
 
     public bool HasParent(int parentId)

@@ -267,8 +267,7 @@ namespace CustomTreeListLib
                 // The total is the control width, not the sum of the column widths, so borders and
                 // the indicator are counted in it.
                 int totalW = GetWidth();
-                int w1 = GetColumnWidth(0);
-                totalW -= w1;
+                totalW -= GetColumnWidth(0);
                 SetColumnWidth(1, (2 * totalW) / 3);
                 SetColumnWidth(2, totalW / 3);
             }
@@ -1264,8 +1263,7 @@ namespace CustomTreeListLib
         public bool GetColumnVisible(int col)
         {
             TreeListColumn column = this.Columns[col];
-            bool bVisible = column != null && column.Visible;
-            return bVisible;
+            return column != null && column.Visible;
         }
 
         public void SetColumnVisible(int col, bool visible)
@@ -1280,8 +1278,7 @@ namespace CustomTreeListLib
         public bool GetColumnCustomSortMode(int col)
         {
             TreeListColumn column = this.Columns[col];
-            bool customSort = column != null && DevExpress.XtraGrid.ColumnSortMode.Custom == column.SortMode;
-            return customSort;
+            return column != null && DevExpress.XtraGrid.ColumnSortMode.Custom == column.SortMode;
         }
 
         public void SetColumnCustomSortMode(int col, bool customSort)
@@ -1800,8 +1797,7 @@ namespace CustomTreeListLib
                 return new object[] { parameters };
             }
             Regex regex = new Regex(delimiter);
-            object[] retArray = regex.Split(parameters);
-            return retArray;
+            return regex.Split(parameters);
         }
 
         /// <summary>
@@ -3003,10 +2999,9 @@ namespace CustomTreeListLib
             CellStyle columnHeaderStyle = this.GetColumnHeaderStyle(e.Column as CustomTreeListColumn);
             if (columnHeaderStyle != null)
             {
-                bool bPressed = e.Pressed;
                 // A pressed header uses the appearance colours, unless the style sets selected
                 // colours.
-                columnHeaderStyle = this.GetCustomStyle(columnHeaderStyle, e.Appearance, bPressed);
+                columnHeaderStyle = this.GetCustomStyle(columnHeaderStyle, e.Appearance, e.Pressed);
                 HeaderObjectInfoArgs info = e.ObjectArgs as HeaderObjectInfoArgs;
                 HeaderObjectPainter painter = e.Painter as HeaderObjectPainter;
                 info.Appearance.BackColor = columnHeaderStyle.BackColor;

@@ -147,8 +147,7 @@ namespace Autodesk.Inventor.Forms.ParameterEditor
 		{
 			// Empty labels are skipped. The query is deferred, so it reads the list when it is
 			// enumerated, not when this is called.
-			return ListView1.Items.Cast<ListViewItem>().Select(item =>
-				 new { item, item.Text }).Where(e => !string.IsNullOrEmpty(e.Text)).Select(e => e.Text);
+			return ListView1.Items.Cast<ListViewItem>().Select(item => item.Text).Where(text => !string.IsNullOrEmpty(text));
 		}
 
 		bool IsRealParameter => m_parameterInfo.IsRealParameter;
