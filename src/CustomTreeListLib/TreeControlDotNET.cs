@@ -840,7 +840,7 @@ namespace CustomTreeListLib
             int visibleIndex = GetNodeVisibleIndex(nodeId);
             if (visibleIndex == InvalidNodeId)
             {
-                return -1;
+                return InvalidNodeId;
             }
             if (visibleIndex < this.VisibleNodesCount - 1)
             {
@@ -3179,7 +3179,7 @@ namespace CustomTreeListLib
                 // columns) and paste data.
                 if (this.bStylesColumnMenu)
                 {
-                    int nAbsoluteIndex = -1;
+                    int nAbsoluteIndex = InvalidColumnIndex;
                     if (hitInfo.Column != null)
                     {
                         nAbsoluteIndex = Columns.IndexOf(hitInfo.Column);

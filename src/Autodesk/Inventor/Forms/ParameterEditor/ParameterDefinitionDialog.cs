@@ -87,7 +87,7 @@ public class ParameterDefinitionDialog : Autodesk.Inventor.Forms.CommonForm
 
         // Changing from -1 to 0 raises SelectedIndexChanged, so the numeric state is set up and
         // ParameterTypeSelected fires on load.
-        this.typeComboBox.SelectedIndex = 0;
+        this.typeComboBox.SelectedIndex = numericIndex;
     }
 
     public string Unit
