@@ -145,11 +145,11 @@ internal class CellStyle
         }
     }
 
-    public void SetImageIndent(int imageIndet)
+    public void SetImageIndent(int imageIndent)
     {
-        if (imageIndet >= 0)
+        if (imageIndent >= 0)
         {
-            ImageIndent = imageIndet;
+            ImageIndent = imageIndent;
         }
     }
 

@@ -48,7 +48,7 @@ namespace CustomTreeListLib
         private bool bEnableSortAsendingMenu = true;
         private bool bEnableSortDesendingMenu = true;
         private bool bShowSortMenuItems = true;
-        private char splitCharactor = ' ';
+        private char splitCharacter = ' ';
         private double dXUIScaleFactor = 1d;
         private double dYUIScaleFactor = 1d;
 
@@ -923,20 +923,20 @@ namespace CustomTreeListLib
 
         public void SetColumnTag(int col, int newTag)
         {
-            CustomTreeListColumn equivalentColumn = this.Columns[col] as CustomTreeListColumn;
-            if (equivalentColumn != null)
+            CustomTreeListColumn column = this.Columns[col] as CustomTreeListColumn;
+            if (column != null)
             {
-                equivalentColumn.SetTag(newTag);
+                column.SetTag(newTag);
             }
         }
 
         public int GetColumnTag(int col)
         {
-            CustomTreeListColumn equivalentColumn = this.Columns[col] as CustomTreeListColumn;
+            CustomTreeListColumn column = this.Columns[col] as CustomTreeListColumn;
             int retTag = 0;
-            if (equivalentColumn != null)
+            if (column != null)
             {
-                object tag = equivalentColumn.GetTag();
+                object tag = column.GetTag();
                 if (tag != null)
                 {
                     retTag = (int)tag;
@@ -2400,10 +2400,10 @@ namespace CustomTreeListLib
                 bool beginCompareFormat = false;
                 string[] beginComparestrs1 = null;
                 string[] beginComparestrs2 = null;
-                if (str1.Contains(this.splitCharactor) && str2.Contains(this.splitCharactor))
+                if (str1.Contains(this.splitCharacter) && str2.Contains(this.splitCharacter))
                 {
-                    beginComparestrs1 = str1.Split(this.splitCharactor);
-                    beginComparestrs2 = str2.Split(this.splitCharactor);
+                    beginComparestrs1 = str1.Split(this.splitCharacter);
+                    beginComparestrs2 = str2.Split(this.splitCharacter);
                     // Only exactly two parts take part in the suffix rule. "1 2 3" is compared as
                     // a whole.
                     if (beginComparestrs1.Length == 2 && beginComparestrs2.Length == 2)
@@ -2439,17 +2439,17 @@ namespace CustomTreeListLib
                 }
                 else
                 {
-                    if (str1.Contains(this.splitCharactor))
+                    if (str1.Contains(this.splitCharacter))
                     {
-                        beginComparestrs1 = str1.Split(this.splitCharactor);
+                        beginComparestrs1 = str1.Split(this.splitCharacter);
                         if (beginComparestrs1.Length == 2)
                         {
                             str1 = beginComparestrs1[0];
                         }
                     }
-                    if (str2.Contains(this.splitCharactor))
+                    if (str2.Contains(this.splitCharacter))
                     {
-                        beginComparestrs2 = str2.Split(this.splitCharactor);
+                        beginComparestrs2 = str2.Split(this.splitCharacter);
                         if (beginComparestrs2.Length == 2)
                         {
                             str2 = beginComparestrs2[0];
@@ -2955,13 +2955,12 @@ namespace CustomTreeListLib
                         // and GetPictureBounds reads them back from there. A tag that the host gave
                         // the node is kept instead.
                         cellBounds.X = this.Bounds.X;
-                        Rectangle oldCellBounds = e.Bounds;
-                        Rect oldPictureBounds = new Rect();
-                        this.customDrawer.DrawStateImage(e.Graphics, ref cellBounds, cellStyle.ID_ImageState, bSelected, ref oldPictureBounds);
-                        int row = this.GetRowByPoint(oldCellBounds.X, oldCellBounds.Y);
+                        Rect pictureBounds = new Rect();
+                        this.customDrawer.DrawStateImage(e.Graphics, ref cellBounds, cellStyle.ID_ImageState, bSelected, ref pictureBounds);
+                        int row = this.GetRowByPoint(e.Bounds.X, e.Bounds.Y);
                         object tag = this.GetNodeTag(row);
                         if (tag is Rect || IntPtr.Zero.Equals(tag))
-                            this.SetNodeTag(row, oldPictureBounds);
+                            this.SetNodeTag(row, pictureBounds);
                     }
                     e.Handled = true;
                 }
