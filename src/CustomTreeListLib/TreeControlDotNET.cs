@@ -2750,7 +2750,7 @@ namespace CustomTreeListLib
         static IEnumerable<CustomTreeListNode> GetAllNodes(TreeListNodes nodes)
         {
             var nodesOfType = nodes.OfType<CustomTreeListNode>();
-            var children = nodesOfType.SelectMany(customNode => GetAllNodes(customNode.Nodes), (customNode, child) => child);
+            var children = nodesOfType.SelectMany(customNode => GetAllNodes(customNode.Nodes));
 
             return nodesOfType.Concat(children);
         }
